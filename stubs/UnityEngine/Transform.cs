@@ -111,6 +111,19 @@ namespace UnityEngine
             }
         }
 
+        public void SetParent(Transform parent, bool worldPositionStays = true)
+        {
+            if (worldPositionStays)
+            {
+                this.parent = parent;
+            }
+            else
+            {
+                SetParentLocal(parent);
+                Player.Wake(gameObject);
+            }
+        }
+
         static float Divide(float a, float b) { return b == 0 ? a : a / b; }
 
         internal void SetParentLocal(Transform value)
