@@ -134,7 +134,7 @@ namespace UnityEngine
                 }
                 return list;
             }
-            if (value is Delegate || !value.GetType().IsSerializable)
+            if (value is Delegate || !value.GetType().IsDefined(typeof(SerializableAttribute), false))
             {
                 return null;
             }
