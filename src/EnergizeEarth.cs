@@ -119,9 +119,9 @@ public class EnergizeEarth : EduUtils.Interface.MainGameScript
             return;
         }
 
-        // The second argument is taken as a direction, not an end point, and collider is read
+        // The beam is tested from the satellite toward the Earth point, and collider is read
         // without a null check, so something must always be hit.
-        var raycast = Physics2D.Raycast(laserStartPoint.position, laserEndPositionOnEarth.position);
+        var raycast = Physics2D.Raycast(laserStartPoint.position, laserEndPositionOnEarth.position - laserStartPoint.position);
         if (raycast.collider.tag == "cloud")
         {
             laserLineRenderer.SetPosition(1, laserEndPositionOnEarth.position);
