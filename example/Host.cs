@@ -88,7 +88,10 @@ public class Host
                 Player.Run(float.Parse(words[1], CultureInfo.InvariantCulture));
                 break;
             case "show/2":
-                Show(target.transform, "");
+                foreach (var named in Player.FindAll(words[1]))
+                {
+                    Show(named.transform, "");
+                }
                 break;
             default:
                 Console.WriteLine("unknown command: " + line);

@@ -77,7 +77,7 @@ public class RocketSlashTests
     /// </summary>
     static string Slash(Session game, bool like)
     {
-        var bodies = Regex.Matches(game.Do("show bodies"), @"^  (\w+) \((-?[\d.]+), (-?[\d.]+)\)", RegexOptions.Multiline)
+        var bodies = Regex.Matches(game.Do("show square", "show circle", "show triangle"), @"^(\w+) \((-?[\d.]+), (-?[\d.]+)\)", RegexOptions.Multiline)
             .Select(m => new { kind = m.Groups[1].Value, x = Number(m.Groups[2].Value), y = Number(m.Groups[3].Value) })
             .Select(b => new { b.kind, x = b.x + (b.y > 0 ? 0.275f : -0.275f), b.y }).Where(b => Math.Abs(b.x) < 10).ToList();
         foreach (var a in bodies)
@@ -125,7 +125,7 @@ public class RocketSlashTests
     {
         var game = new Session("Slash");
         game.Do("wait 8");
-        float x = Number(Regex.Match(game.Do("show bodies"), @"\((-?[\d.]+), 2\.25\)").Groups[1].Value) + 0.275f;
+        float x = Number(Regex.Match(game.Do("show square", "show circle", "show triangle"), @"\((-?[\d.]+), 2\.25\)").Groups[1].Value) + 0.275f;
         string output = game.Do("drag -9 4 9 4", string.Format(CultureInfo.InvariantCulture, "drag {0} 2.25 {0} 4", x));
         Assert.DoesNotContain("FX", output.Replace("slashFX", ""));
         Assert.DoesNotContain("hidden", game.Do("show lifeHUD"));

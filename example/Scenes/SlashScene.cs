@@ -3,8 +3,8 @@ using UnityEngine;
 /// <summary>
 /// Slash: four spawners at x -11 and 11 send square, circle and triangle bodies (size 1) along the
 /// rows y 2.25, 0.75 (rightwards) and -0.75, -2.25 (leftwards), one every 2 s per row at 1.5 a
-/// second, so the bodies of two rows going the same way stand in columns. Every body on screen
-/// shows under "bodies" (`show bodies`). The Slash object holds the LineRenderer; "bar" grows.
+/// second, so the bodies of two rows going the same way stand in columns; `show square` (circle,
+/// triangle) lists every body of that kind. The Slash object holds the LineRenderer; "bar" grows.
 /// </summary>
 public static class SlashScene
 {
@@ -20,13 +20,12 @@ public static class SlashScene
         game.badFX = Kit.Clip("badFX");
         game.barr = Kit.Art("bar", null, -9, -4).gameObject;
         game.barr.transform.localScale = new Vector3(1, 0, 1);
-        Transform tray = Kit.Obj("bodies").transform;
         for (int side = 0; side < 2; side++)
         {
             var bodies = new GameObject[3];
             for (int kind = 0; kind < 3; kind++)
             {
-                bodies[kind] = Body(kind, side == 0, tray);
+                bodies[kind] = Body(kind, side == 0);
             }
             for (int row = 0; row < 2; row++)
             {
@@ -38,7 +37,7 @@ public static class SlashScene
         }
     }
 
-    static GameObject Body(int kind, bool rightwards, Transform tray)
+    static GameObject Body(int kind, bool rightwards)
     {
         GameObject body = Kit.Prefab(new[] { "square", "circle", "triangle" }[kind]);
         if (kind == 0)
@@ -53,24 +52,10 @@ public static class SlashScene
         {
             body.AddComponent<PolygonCollider2D>();
         }
-        var mover = body.AddComponent<ShownBody>();
+        var mover = body.AddComponent<SpawnedBodiesGO>();
         mover.speed = 1.5f;
         mover.moveLeft = rightwards;
         mover.moveRight = !rightwards;
-        mover.tray = tray;
         return body;
-    }
-}
-
-/// <summary>
-/// A spawned body that keeps itself under the tray, so that `show bodies` lists every body.
-/// </summary>
-public class ShownBody : SpawnedBodiesGO
-{
-    public Transform tray;
-
-    void Awake()
-    {
-        transform.parent = tray;
     }
 }
