@@ -88,7 +88,10 @@ public class Host
                 Player.Run(float.Parse(words[1], CultureInfo.InvariantCulture));
                 break;
             case "show/2":
-                Show(target.transform, "");
+                foreach (var found in Player.FindAll(words[1]))
+                {
+                    Show(found.transform, "");
+                }
                 break;
             default:
                 Console.WriteLine("unknown command: " + line);
