@@ -29,7 +29,7 @@ namespace EduUtils.Visual
 
         public GameObject CurrentChild
         {
-            get { return children[currentChildIndex]; }
+            get { return transform.GetChild(currentChildIndex).gameObject; }
         }
 
         public uint CurrentChildIndex

@@ -103,16 +103,11 @@ namespace UnityEngine
                 points[i] = positions[i];
             }
         }
-
-        public Vector3 GetPosition(int index) { return points[index]; }
     }
 
     public class Animator : Behaviour
     {
-        /// <summary>The state last played.</summary>
-        public string state;
-
-        public void Play(string stateName) { state = stateName; }
+        public void Play(string stateName) { }
     }
 
     /// <summary>
