@@ -1,16 +1,18 @@
 using System;
 using System.Globalization;
+using EduUtils.Interface;
 using EduUtils.Visual;
 using UnityEngine;
 
 /// <summary>
 /// Does the host's part: builds a game's scene (the class GameScene), starts the player, and
-/// carries out one command a line.
+/// carries out one command a line until the game has called die.
 /// </summary>
 public class Host
 {
     const int dragFrames = 10;
     bool held;
+    MainGameScript game;
 
     public Host(string game)
     {
@@ -23,12 +25,18 @@ public class Host
         scene.GetMethod("Build").Invoke(null, null);
         Player.Play();
         Player.Step();
+        this.game = UnityEngine.Object.FindObjectOfType<MainGameScript>();
     }
+
+    /// <summary>
+    /// The game has called die: no frame runs and no command is carried out any more.
+    /// </summary>
+    public bool Over { get { return game.gameIsDead; } }
 
     public void Do(string line)
     {
         string[] words = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
-        if (words.Length == 0)
+        if (words.Length == 0 || Over)
         {
             return;
         }
@@ -76,16 +84,22 @@ public class Host
                 break;
             case "drag/5":
                 Vector3 from = Point(words, 1), to = Point(words, 3);
-                for (int i = 0; i <= dragFrames; i++)
+                for (int i = 0; i <= dragFrames && !Over; i++)
                 {
                     Player.SetMouse(Vector3.Lerp(from, to, (float)i / dragFrames), true);
                     Player.Step();
                 }
                 Player.SetMouse(to, held = false);
-                Player.Step();
+                if (!Over)
+                {
+                    Player.Step();
+                }
                 break;
             case "wait/2":
-                Player.Run(float.Parse(words[1], CultureInfo.InvariantCulture));
+                for (int i = (int)Math.Round(float.Parse(words[1], CultureInfo.InvariantCulture) / Player.frameTime); i > 0 && !Over; i--)
+                {
+                    Player.Step();
+                }
                 break;
             case "show/2":
                 foreach (var named in Player.FindAll(words[1]))

@@ -1,7 +1,8 @@
 using System;
 
 /// <summary>
-/// dotnet run --project example -- Game: plays that game with commands from standard input.
+/// dotnet run --project example -- Game: plays that game with commands from standard input until it
+/// ends.
 /// </summary>
 public static class Program
 {
@@ -23,7 +24,7 @@ public static class Program
             return 2;
         }
         string line;
-        while ((line = Console.ReadLine()) != null)
+        while (!host.Over && (line = Console.ReadLine()) != null)
         {
             host.Do(line);
         }

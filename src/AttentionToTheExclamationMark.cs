@@ -34,7 +34,7 @@ public class AttentionToTheExclamationMark : MonoBehaviour {
         endValue = new Vector3(Bufnita.transform.position.x + 8f, Bufnita.transform.position.y);
 
         // Picks mark indices for SetAnMarkActive; cases 0, 1 and otherwise cover three marks.
-        MarkRnd = new Randomizer(0, Marks.Length, true);
+        MarkRnd = new Randomizer(0, Marks.Length - 1, true);
         putQ();
 
         // Cues repeat every timeRate seconds; it should exceed the up to 5 s reset delay or cues

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -29,6 +31,14 @@ public class FlyingTongueTests
         string output = game.Do("wait 12");
         Assert.Equal(3, Count(output, "Bad hit"));
         Assert.Contains("GAME OVER: lost", output);
+    }
+
+    [Fact]
+    public void CameleonFlyingPlaysNothingAfterItIsLost()
+    {
+        var game = new Session("CameleonFlying");
+        Assert.EndsWith("GAME OVER: lost" + System.Environment.NewLine, game.Do("wait 12"));
+        Assert.Equal("", game.Do("wait 11", "click mosquito"));
     }
 
     [Fact]
@@ -66,6 +76,26 @@ public class FlyingTongueTests
         Assert.DoesNotContain("You are seen", output);
         Assert.DoesNotContain("badFX", output);
         Assert.Contains("GAME OVER: won", output);
+    }
+
+    [Fact]
+    public void TongueControllerNeverPlaysOneCueTwiceInARow()
+    {
+        // A cue starts at 6 s and every 12 s after; each is read 1 s in.
+        var game = new Session("TongueController");
+        game.Do("wait 1");
+        var cues = new List<string>();
+        for (int i = 0; i < 32; i++)
+        {
+            string shown = game.Do("wait 6", "show Ada", "show Urs");
+            cues.Add(shown.Contains("shows 1") ? "Ada" : shown.Contains("Urs (9.00") ? "bear" : "owl");
+            game.Do("wait 6");
+        }
+        Assert.Equal(3, cues.Distinct().Count());
+        for (int i = 1; i < cues.Count; i++)
+        {
+            Assert.NotEqual(cues[i - 1], cues[i]);
+        }
     }
 
     [Fact]

@@ -38,7 +38,7 @@ public class LakeCleanerTests
             output = game.Do("click " + Kind(name) + "Bin", "click " + name, "wait 2.5");
             Assert.Contains("Good click", output);
             Assert.Contains(Kind(name) == "food" ? "sound: eatFX" : "sound: goodFX", output);
-            Assert.Contains("no active object", game.Do("show " + name));
+            Assert.DoesNotContain(name + " (", game.Do("show " + name));
         }
         Assert.Contains("GAME OVER: won", output);
     }

@@ -2,8 +2,9 @@ using EduUtils.Visual;
 using UnityEngine;
 
 /// <summary>
-/// BrickDivider: the question with its three numbers, digit buttons button0 to button9, the
-/// building sites 2 to 9 and the building material.
+/// BrickDivider: the question with its three numbers dividend, divisor and answer, the number
+/// topDisplay, digit buttons button0 to button9, the building sites 2 to 9 and the building
+/// material.
 /// </summary>
 public static class BrickDividerScene
 {

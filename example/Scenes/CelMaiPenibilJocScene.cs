@@ -1,9 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// CelMaiPenibilJoc: five lakes (lakeImage and lakeTitle show lake0 to lake4), four weather slots
-/// of three kinds each (weather0 to weather3, kind0 the good one), and the buttons stupidButton1
-/// (some weather is bad) and stupidButton2 (all weather is good).
+/// CelMaiPenibilJoc: five lakes (lakeImage shows lake0 to lake4, lakeTitle title0 to title4), four
+/// weather slots of three kinds each (weather0 to weather3, kind0 the good one), and the buttons
+/// stupidButton1 (some weather is bad) and stupidButton2 (all weather is good).
 /// </summary>
 public static class CelMaiPenibilJocScene
 {

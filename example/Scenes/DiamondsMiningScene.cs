@@ -5,7 +5,8 @@ using UnityEngine;
 /// DiamondsMining: the plank swings from the surface (y 1) down to y -9 with the boy on it; gems
 /// (prefab "gem", 14 variants) lie underground; the dig goes 0.5 a segment, 25 segments. The
 /// scoreBoard holds count{i}units and count{i}tens for each gem kind and its nextLevel button;
-/// two rounds.
+/// two rounds. Keys: LeftArrow or A and RightArrow or D start the dig to that side, UpArrow or W
+/// and DownArrow or S steer it.
 /// </summary>
 public static class DiamondsMiningScene
 {

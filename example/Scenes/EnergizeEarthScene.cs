@@ -1,10 +1,11 @@
 using UnityEngine;
 
 /// <summary>
-/// EnergizeEarth: the satellite at (0, 6) shines down at the Earth point (0, -1). The Earth
-/// (centre (0, -3)) turns 15 degrees a second and carries the dish on its right side, so the dish
-/// is under the beam from about 5 to 7 seconds, then every 24 seconds. From 10 seconds on the
-/// cloud crosses at y 3 from x -10 to 10 every 10 seconds, over the beam from about 14.3 to 15.7.
+/// EnergizeEarth: the satellite (satelite) at (0, 6) shines down at the Earth point (0, -1). The
+/// Earth (earth, centre (0, -3)) turns 15 degrees a second and carries the dish (parabola) on its
+/// right side, so the dish is under the beam from about 5 to 7 seconds, then every 24 seconds.
+/// From 10 seconds on the cloud crosses at y 3 from x -10 to 10 every 10 seconds, over the beam
+/// from about 14.3 to 15.7.
 /// </summary>
 public static class EnergizeEarthScene
 {

@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// LabirintManager: the maze sequence labirint with maze0 to maze2; each maze has doors door0 to
-/// door2 (the good one is goodDoors[maze]), a map of lights light0 to light3 and a random look.
+/// door2 (the good one: door2 in maze0, door0 in maze1, door1 in maze2), a map of lights light0 to
+/// light3 and a random look.
 /// </summary>
 public static class LabirintManagerScene
 {

@@ -4,6 +4,7 @@ using UnityEngine;
 /// <summary>
 /// OrderSentences: the sentence sequence sentences with sentence0 to sentence3, each of five words
 /// s0w0, s0w1, ...; two words of each start wrong: sprite "wrong", or hidden when it is the first.
+/// The first word's mark shows after the first frame, so wait 0.1 before show.
 /// </summary>
 public static class OrderSentencesScene
 {

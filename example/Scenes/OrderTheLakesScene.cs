@@ -2,7 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// OrderTheLakes: lakes lake0 to lake3, each with its ranks rank0 to rank3, the relisten button
-/// and the three rounds' speech clips speech0 to speech2.
+/// and the three rounds' speech clips speech0 to speech2. The right order: round 0, deepest first,
+/// lake0, lake3, lake1, lake2; round 1, highest above the sea first, lake1, lake3, lake0, lake2;
+/// round 2, largest first, lake2, lake0, lake3, lake1.
 /// </summary>
 public static class OrderTheLakesScene
 {

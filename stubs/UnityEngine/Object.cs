@@ -38,6 +38,22 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>
+        /// The first such component on an active object of the scene.
+        /// </summary>
+        public static T FindObjectOfType<T>() where T : Object
+        {
+            foreach (var obj in Player.objects)
+            {
+                T found = obj.GetComponent<T>();
+                if (found != null && obj.activeInHierarchy)
+                {
+                    return found;
+                }
+            }
+            return null;
+        }
+
         public static T Instantiate<T>(T original) where T : Object
         {
             Transform t = original is GameObject ? ((GameObject)(Object)original).transform : ((Component)(Object)original).transform;
