@@ -114,7 +114,8 @@ public class AttentionToTheExclamationMark : MonoBehaviour {
             Marks[j].GetComponent<SpriteRenderer>().DOFade(0f, 0f);
         }
 
-        // Teleports the owl back; a move still running would continue from here.
+        // Stops a move still running, then teleports the owl back.
+        Bufnita.transform.DOKill();
         Bufnita.transform.position = bufnitaInitialPosition;
 
         MarksIsActive = false;

@@ -138,6 +138,7 @@ public class CameleonLakeCleaner : MainGameScript {
             // catch, the trigger kills this tween and TrashCollected does the cleanup instead.
             cameleonTongue.transform.DOScaleY(0.1f, 0.5f).SetEase(Ease.Linear).OnComplete(() =>
             {
+                target.GetComponent<MouseEventSystem>().MouseEvent += TrashObjectClicked;
                 ActivateOtherTrashColliders(target, true);
                 cameleonHeadTransform.rotation = Quaternion.identity;
                 cameleonTongue.transform.parent = null;

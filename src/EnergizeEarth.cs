@@ -119,10 +119,9 @@ public class EnergizeEarth : EduUtils.Interface.MainGameScript
             return;
         }
 
-        // The beam is tested from the satellite toward the Earth point, and collider is read
-        // without a null check, so something must always be hit.
+        // The beam is tested from the satellite toward the Earth point.
         var raycast = Physics2D.Raycast(laserStartPoint.position, laserEndPositionOnEarth.position - laserStartPoint.position);
-        if (raycast.collider.tag == "cloud")
+        if (raycast.collider != null && raycast.collider.tag == "cloud")
         {
             laserLineRenderer.SetPosition(1, laserEndPositionOnEarth.position);
             // Turning the laser off means the next hit costs a life only after the player turns it
@@ -150,7 +149,7 @@ public class EnergizeEarth : EduUtils.Interface.MainGameScript
 
             Invoke("StopCloudEffect", 1f);
         }
-        else if (raycast.collider.tag == "earth")
+        else if (raycast.collider != null && raycast.collider.tag == "earth")
         {
             laserLineRenderer.SetPosition(1, laserEndPositionOnEarth.position);
             laserLineRenderer.enabled = false;
@@ -173,7 +172,7 @@ public class EnergizeEarth : EduUtils.Interface.MainGameScript
                 return;
             }
         }
-        else if (raycast.collider.tag == "parabola")
+        else if (raycast.collider != null && raycast.collider.tag == "parabola")
         {
             laserLineRenderer.SetPosition(1, raycast.point);
 
@@ -199,7 +198,7 @@ public class EnergizeEarth : EduUtils.Interface.MainGameScript
         }
         else
         {
-            // Other colliders leave the beam drawn at its full length to Earth.
+            // No hit or another collider leaves the beam drawn at its full length to Earth.
             laserLineRenderer.SetPosition(1, laserEndPositionOnEarth.position);
         } 
     }

@@ -151,6 +151,9 @@ public class HouseBuilderWheelOfFortune : MainGameScript
                                 if (lifeHUD.decreaseLifes() <= 0)
                                 {
                                     canClick = false;
+                                    canClickMain = false;
+                                    movingBar = false;
+                                    arrow.Kill();
                                     StopAllCoroutines();
                                     Debug.Log("END GAME BAD!!!");
                                     die(0);
@@ -259,6 +262,9 @@ public class HouseBuilderWheelOfFortune : MainGameScript
             if (lifeHUD.decreaseLifes() <= 0)
             {
                 canClick = false;
+                canClickMain = false;
+                movingBar = false;
+                arrow.Kill();
                 StopAllCoroutines();
                 Debug.Log("END GAME BAD!!!");
                 die(0);

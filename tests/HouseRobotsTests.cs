@@ -89,8 +89,9 @@ public class HouseRobotsTests
         Assert.Contains("GAME OVER: won", log);
     }
 
-    [Fact]
-    public void HouseBuilderTakesALifeForATopMovedOntoALowerRankOrAPartBrokenAndIsLost()
+    // A new game once the timer has dropped two parts, and the move of the lower top onto the
+    // highest, which the stacks refuse.
+    string[] RefusedMove()
     {
         game = new Session("HouseBuilderWheelOfFortune");
         game.DoUntil("good move", 30, "wait 0.5");
@@ -98,9 +99,17 @@ public class HouseRobotsTests
         var stacks = Stacks();
         int high = Highest(stacks);
         int low = Enumerable.Range(0, 6).First(s => s != high && stacks[s].Count > 0);
+        return new[] { "click stack" + low, "click stack" + high };
+    }
+
+    [Fact]
+    public void HouseBuilderTakesALifeForATopMovedOntoALowerRankOrAPartBrokenAndIsLost()
+    {
+        string[] refused = RefusedMove();
+        var stacks = Stacks();
         for (int life = 2; life > 0; life--)
         {
-            string output = Do("click stack" + low, "click stack" + high, "show heart" + life);
+            string output = Do(refused.Append("show heart" + life).ToArray());
             Assert.Contains("Bad click", output);
             Assert.Contains("heart" + life + " (" + life + ".00, 0.00) hidden", output);
             Assert.Equal(stacks, Stacks());
@@ -111,7 +120,7 @@ public class HouseRobotsTests
             Do("wait 5.1");
             int picked = Picked();
             stacks = Stacks();
-            high = Highest(stacks);
+            int high = Highest(stacks);
             if (Top(stacks[picked]) < Top(stacks[6]) && Top(stacks[high]) >= Top(stacks[6]))
             {
                 Do("click stack" + high, "click stack" + picked, "wait 0.6");
@@ -120,6 +129,15 @@ public class HouseRobotsTests
         }
         Assert.Contains("bad move", log);
         Assert.Contains("GAME OVER: lost", log);
+    }
+
+    [Fact]
+    public void HouseBuilderLostByARefusedMoveDropsNoPartAfterwards()
+    {
+        string[] refused = RefusedMove();
+        Assert.Contains("GAME OVER: lost", Do(refused.Concat(refused).Concat(refused).ToArray()));
+        // The wheel was spinning: neither it nor the timer goes on to drop the new part.
+        Assert.Equal("", game.Run(15));
     }
 
     [Fact]

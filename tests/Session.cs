@@ -47,6 +47,21 @@ public class Session
         throw new Exception("never printed: " + pattern);
     }
 
+    /// <summary>
+    /// Runs the engine on for that many seconds, as it goes on after the host has stopped at the
+    /// end of the game.
+    /// </summary>
+    public string Run(float seconds)
+    {
+        return Capture(() =>
+        {
+            for (int i = (int)(seconds / UnityEngine.Player.frameTime); i > 0; i--)
+            {
+                UnityEngine.Player.Step();
+            }
+        });
+    }
+
     static string Capture(Action action)
     {
         TextWriter old = Console.Out;
