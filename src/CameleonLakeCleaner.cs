@@ -63,11 +63,11 @@ public class CameleonLakeCleaner : MainGameScript {
             // The second level picks one concrete sprite at random; its first child holds the
             // collider and the click handler.
             currentChild.setCurrentChildIndex(UnityEngine.Random.Range(0, currentChild.children.Length));
-            currentChild.CurrentChild.transform.GetChild(0).gameObject.GetOrAddComponent<MouseEventSystem>().MouseEvent += new MouseEventSystem.MouseDelegate(TrashObjectClicked);
+            currentChild.CurrentChild.transform.GetChild(0).gameObject.GetOrAddComponent<MouseEventSystem>().MouseEvent += TrashObjectClicked;
         }
 
         for(int i = 0; i < trashCans.Length; i++) {
-            trashCans[i].gameObject.GetOrAddComponent<SequenceMouseEvent>().MouseEvent += new SequenceMouseEvent.MouseDelegate(TrashCanClicked);
+            trashCans[i].gameObject.GetOrAddComponent<SequenceMouseEvent>().MouseEvent += TrashCanClicked;
         }
         putQ();
     }

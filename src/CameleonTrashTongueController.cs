@@ -13,7 +13,7 @@ public class CameleonTrashTongueController : MonoBehaviour {
     void Start()
     {
         thisTransform = transform;
-        gameObject.GetOrAddComponent<ColliderEventSystem>().TriggerEntered += new ColliderEventSystem.ColliderDelegate(TongueTriggerEntered);
+        gameObject.GetOrAddComponent<ColliderEventSystem>().TriggerEntered += TongueTriggerEntered;
     }
 
     /// <summary>

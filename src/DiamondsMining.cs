@@ -114,7 +114,7 @@ public class DiamondsMining : MainGameScript
 		keyboard.addMap(KeyCode.S, KeyCode.DownArrow);
 		keyboard.addMap(KeyCode.D, KeyCode.RightArrow);
 		keyboard.addMap(KeyCode.A, KeyCode.LeftArrow);
-		keyboard.KeyBoardEvent += new KeyboardEventSystem.KeyboardDelegate (Keyboard_KeyBoardEvent);
+		keyboard.KeyBoardEvent += Keyboard_KeyBoardEvent;
 
 		progressBarXScale = progressBar.transform.localScale.x;
 		holes = new List<GameObject>();
@@ -130,7 +130,7 @@ public class DiamondsMining : MainGameScript
 		plankInitialYCoord = plank.position.y;
 		plankMoveYCoord = plankInitialYCoord;
 
-		GameObjectExtension.GetOrAddComponent<ColliderEventSystem> (boyTransform.gameObject).TriggerEntered += new ColliderEventSystem.ColliderDelegate (BoyColliderEntered);
+		boyTransform.gameObject.GetOrAddComponent<ColliderEventSystem> ().TriggerEntered += BoyColliderEntered;
 
 		//generate scene
 		putQ();

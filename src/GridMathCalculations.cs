@@ -67,7 +67,7 @@ public class GridMathCalculations : MainGameScript
 			for (int j = 1; j < grid[i].elements.Length; j++)
 			{
 				grid[i][j].transform.DOScale(1, 0.1f);
-				grid[i][j].GetOrAddComponent<MouseEventSystem>().MouseEvent += new MouseEventSystem.MouseDelegate(ClickedCell);
+				grid[i][j].GetOrAddComponent<MouseEventSystem>().MouseEvent += ClickedCell;
 				CellCoordonates coords = grid[i][j].GetComponent<CellCoordonates>();
 				coords.i = i;
 				coords.j = j;
@@ -82,7 +82,7 @@ public class GridMathCalculations : MainGameScript
 	{
 		for (int i = 0; i < frameOperations.Length; i++)
 		{
-			frameOperations[i].GetOrAddComponent<MouseEventSystem>().MouseEvent += new MouseEventSystem.MouseDelegate(SelectedFrame);
+			frameOperations[i].GetOrAddComponent<MouseEventSystem>().MouseEvent += SelectedFrame;
 			ObjectSequence[] sequences = frameOperations[i].GetComponentsInChildren<ObjectSequence>();
 			// Card n shows the nth chain point: row becomes the left factor and column the right.
 			// There must be at least as many chain points as cards, and the chain has six.

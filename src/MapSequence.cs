@@ -24,7 +24,7 @@ public class MapSequence : MonoBehaviour
 	void Start ()
 	{
 		foreach (GameObject door in Doors) {
-			GameObjectExtension.GetOrAddComponent<MouseEventSystem>(door).MouseEvent += new GenericMouseEvent<GameObject>.MouseDelegate(ClickedDoor);
+			door.GetOrAddComponent<MouseEventSystem>().MouseEvent += ClickedDoor;
 		}
 	}
 	/// <summary>
@@ -34,7 +34,7 @@ public class MapSequence : MonoBehaviour
 	{
 		if (type == MouseEventType.CLICK) {
 			if (canClick) {
-				int index = System.Array.IndexOf<GameObject>(Doors, target);
+				int index = System.Array.IndexOf(Doors, target);
 				if (index == goodDoorIndex) {
 					canClick = false;
 					Instantiate (starsEffect, transform.parent.position, transform.rotation);

@@ -12,7 +12,7 @@ public class MiningScoreBoardController : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		GameObjectExtension.GetOrAddComponent<MouseEventSystem> (nextLevelButton).MouseEvent += new GenericMouseEvent<GameObject>.MouseDelegate (NextLevelButtonClicked);
+		nextLevelButton.GetOrAddComponent<MouseEventSystem> ().MouseEvent += NextLevelButtonClicked;
 	}
 	
 	/// <summary>
@@ -31,7 +31,7 @@ public class MiningScoreBoardController : MonoBehaviour
 
 	public void HideNextLevelButton()
 	{
-		nextLevelButton.GetComponent<MouseEventSystem> ().MouseEvent -= new GenericMouseEvent<GameObject>.MouseDelegate (NextLevelButtonClicked);
+		nextLevelButton.GetComponent<MouseEventSystem> ().MouseEvent -= NextLevelButtonClicked;
 		nextLevelButton.SetActive (false);
 	}
 

@@ -30,7 +30,7 @@ public class ShootRobotsInLabyrinth : MainGameScript
 		Cursor.SetCursor (cursorTexture2D, new Vector2 (cursorTexture2D.width / 2, cursorTexture2D.height / 2), CursorMode.ForceSoftware);
 
 		foreach (GameObject robot in robots) {
-			GameObjectExtension.GetOrAddComponent<MouseEventSystem> (robot).MouseEvent += new GenericMouseEvent<GameObject>.MouseDelegate (RobotClicked);
+			robot.GetOrAddComponent<MouseEventSystem> ().MouseEvent += RobotClicked;
 		}
 
 		putQ ();
@@ -62,7 +62,7 @@ public class ShootRobotsInLabyrinth : MainGameScript
 			canClick = false;
 			ParticleSystemCleaner particleCleaner = Instantiate(goodEffectPrefab, targetPosition, Quaternion.identity);
 			// The game ends only after the win effect finishes playing.
-			particleCleaner.ParticleSystemDone += new ParticleSystemEvent.ParticlySystemDoneDelegate (EndGame);
+			particleCleaner.ParticleSystemDone += EndGame;
 		}
 	}
 
