@@ -22,6 +22,6 @@ public class GeometricBodiesSpawner : MonoBehaviour
 			randomIndex = Random.Range(0, bodies.Length);
 		}while(lastIndex == randomIndex && bodies.Length > 1);
 		lastIndex = randomIndex;
-		GameObject body = Instantiate (bodies [randomIndex], transform.position, transform.rotation) as GameObject;
+		Instantiate (bodies [randomIndex], transform.position, transform.rotation);
 	}
 }

@@ -118,8 +118,7 @@ public class GridMathCalculations : MainGameScript
 		results.Add(firstPoint);
 		for (int i = 0; i < 5; i++)
 		{
-			Point point;
-			point = new Point();
+			Point point = new Point();
 			// -1000 marks "no step chosen yet"; the loop repeats until a step is in bounds and
 			// unvisited.
 			point.X = -1000;
@@ -160,7 +159,7 @@ public class GridMathCalculations : MainGameScript
 						point.Y = firstPoint.Y - 1;
 					}
 				}
-			} while ((point.X == -1000 || point.Y == -1000 || results.Contains(point)));
+			} while (point.X == -1000 || point.Y == -1000 || results.Contains(point));
 			firstPoint = point;
 			results.Add(point);
 		}

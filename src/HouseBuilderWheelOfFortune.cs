@@ -169,7 +169,7 @@ public class HouseBuilderWheelOfFortune : MainGameScript
                     {
                         originStack = ourStack;
                         if (highlight != null) Destroy(highlight);
-                        highlight = Instantiate(highlightPrefab, colliders[collRank].transform.position, Quaternion.identity) as GameObject;
+                        highlight = Instantiate(highlightPrefab, colliders[collRank].transform.position, Quaternion.identity);
                     }
                 }
 
@@ -186,7 +186,7 @@ public class HouseBuilderWheelOfFortune : MainGameScript
 
     void putQ()
     {
-        houseElement = Instantiate(houseElementPrefab) as ObjectSequence;
+        houseElement = Instantiate(houseElementPrefab);
         houseElement.transform.position = new Vector3(0, 0, 0);
 
         // If the drawn part already sits on a stack, there is a 65% chance to draw once more; the
