@@ -45,11 +45,11 @@ public class CelMaiPenibilJoc : MainGameScript
         goodFXClip = sManager.addSound(goodFX, "SFX");
         badFXClip = sManager.addSound(badFX, "SFX");
         showLake();
-        stupidButton1.AddComponent<MouseEventSystem>().MouseEvent += CelMaiPenibilJoc_MouseEvent;
-        stupidButton2.AddComponent<MouseEventSystem>().MouseEvent += CelMaiPenibilJoc_MouseEvent1;
+        stupidButton1.AddComponent<MouseEventSystem>().MouseEvent += stupidButton1_MouseEvent;
+        stupidButton2.AddComponent<MouseEventSystem>().MouseEvent += stupidButton2_MouseEvent;
     }
 
-    private void CelMaiPenibilJoc_MouseEvent(GameObject target, MouseEventType type)
+    private void stupidButton1_MouseEvent(GameObject target, MouseEventType type)
     {
         if (type == MouseEventType.MouseDown && canClick)
         {
@@ -87,7 +87,7 @@ public class CelMaiPenibilJoc : MainGameScript
         showLake();
     }
 
-    private void CelMaiPenibilJoc_MouseEvent1(GameObject target, MouseEventType type)
+    private void stupidButton2_MouseEvent(GameObject target, MouseEventType type)
     {
         if (type == MouseEventType.MouseDown && canClick)
         {
@@ -97,7 +97,7 @@ public class CelMaiPenibilJoc : MainGameScript
                 Debug.Log("good click");
                 sManager.Play(goodFXClip);
                 ParticleSystemEvent star = Instantiate(goodEffectPrefab, target.transform.position, default(Quaternion));
-                star.ParticleSystemDone += goodEffecFinaltDone;
+                star.ParticleSystemDone += goodEffectFinalDone;
 
                 badClicked = false;
             }
@@ -117,7 +117,7 @@ public class CelMaiPenibilJoc : MainGameScript
         }
     }
 
-    private void goodEffecFinaltDone(ParticleSystemEvent target)
+    private void goodEffectFinalDone(ParticleSystemEvent target)
     {
         Debug.Log("end game good!");
         die(1);

@@ -125,9 +125,9 @@ public class GridMathCalculations : MainGameScript
 			point.Y = -1000;
 			do
 			{
-				float num = UnityEngine.Random.value;
+				float direction = UnityEngine.Random.value;
 
-				if (num < 0.25f)
+				if (direction < 0.25f)
 				{
 					if (firstPoint.X - 1 >= 1)
 					{
@@ -135,7 +135,7 @@ public class GridMathCalculations : MainGameScript
 						point.Y = firstPoint.Y;
 					}
 				}
-				else if (num >= 0.25f && num < 0.5f)
+				else if (direction >= 0.25f && direction < 0.5f)
 				{
 					if (firstPoint.Y + 1 < grid[firstPoint.X].elements.Length)
 					{
@@ -143,7 +143,7 @@ public class GridMathCalculations : MainGameScript
 						point.Y = firstPoint.Y + 1;
 					}
 				}
-				else if (num >= 0.5f && num < 0.75f)
+				else if (direction >= 0.5f && direction < 0.75f)
 				{
 					if (firstPoint.X + 1 < grid.Length)
 					{
@@ -151,7 +151,7 @@ public class GridMathCalculations : MainGameScript
 						point.Y = firstPoint.Y;
 					}
 				}
-				else if (num >= 0.75f)
+				else if (direction >= 0.75f)
 				{
 					if (firstPoint.Y - 1 >= 1)
 					{

@@ -389,8 +389,8 @@ public class HouseElementStack
         {
             return null;
         }
-        ObjectSequence removed = stack[stack.Count - 1];
-        return removed;
+        ObjectSequence top = stack[stack.Count - 1];
+        return top;
     }
 
     /// <summary>

@@ -40,7 +40,7 @@ public class OrderTheLakes : MainGameScript {
     //sound
     private SoundManager sManager;
     private SoundClip goodFXClip;
-    private SoundClip badFXCLip;
+    private SoundClip badFXClip;
     private SoundClip[] speechFXClip;
     private AudibleSound reListenSound;
 
@@ -48,7 +48,7 @@ public class OrderTheLakes : MainGameScript {
         SoundManager.reset();
         sManager = SoundManager.getInstance();
         goodFXClip = sManager.addSound(goodFX, "SFX");
-        badFXCLip = sManager.addSound(badFX, "SFX");
+        badFXClip = sManager.addSound(badFX, "SFX");
         speechFXClip = new SoundClip[speechFX.Length];
         for (int i = 0; i < speechFX.Length; i++) {
             speechFXClip[i] = sManager.addSound(speechFX[i], "VOICE");
@@ -131,7 +131,7 @@ public class OrderTheLakes : MainGameScript {
                 }
             } else
             {
-            sManager.Play(badFXCLip);
+            sManager.Play(badFXClip);
             // A wrongly clicked lake stays disabled until the next correct click or the next
             // round, so it cannot cost more than one life in a row.
             Lakes[index].GetComponent<BoxCollider2D>().enabled = false;
